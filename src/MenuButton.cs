@@ -457,6 +457,10 @@ public class MenuButton : MonoBehaviour
                         StartCoroutine(ShareScreenshot(0.25f));
                     break;
 
+                case ButtonType.noAdsBtn:
+                    StartCoroutine(StoreOperation(0.25f));
+                    break;
+
                 case ButtonType.restoreBtn:
                     if (!restoreButtonClicked)
                     {
