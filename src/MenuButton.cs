@@ -99,48 +99,59 @@ public class MenuButton : MonoBehaviour
     /// </summary>
     System.Collections.IEnumerator ShareScreenshot(float delay)
     {
-        yield return new WaitForSeconds(delay);
-        // Set only after the delay, so a second tap during those 0.25 s can still start another
-        // capture.
+        // Set before the delay, so a second tap during those 0.25 s starts no other capture.
         isProcessing = true;
+        yield return new WaitForSeconds(delay);
         yield return new WaitForEndOfFrame();
     
-        // Captures the full screen, for example 1920x1080, as RGB24 with mipmaps enabled. A new
-        // texture is created on every share.
-        Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
-        screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-        screenTexture.Apply();
-    
-        byte[] dataToSave = screenTexture.EncodeToPNG();
-    
-        // The file name is the local time down to the second, so two shares within the same second
-        // write to the same file.
-        string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-        System.IO.File.WriteAllBytes(destination, dataToSave);
-    
-        // The Android intent calls below work only on a device, so the editor just saves the PNG.
-        if(!Application.isEditor)
+        // The finally clears isProcessing even when saving or the Android call throws.
+        try
         {
-            AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-            AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
-            intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+            // Captures the full screen, for example 1920x1080, as RGB24 with mipmaps enabled. A new
+            // texture is created on every share and destroyed once encoded.
+            Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+            screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            screenTexture.Apply();
+    
+            byte[] dataToSave = screenTexture.EncodeToPNG();
+            Destroy(screenTexture);
+    
+            // The file name is the local time down to the second, so two shares within the same second
+            // write to the same file.
+            string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+            System.IO.File.WriteAllBytes(destination, dataToSave);
+    
+            // The Android intent calls below work only on a device, so the editor just saves the PNG.
+            if(!Application.isEditor)
+            {
+                AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+                AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+                intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
             
-            AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), Texts.lang["share message"]);
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Super Pablo World");
-            intentObject.Call<AndroidJavaObject>("setType", "image/png");
+                AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+                // Current Android versions refuse a file:// URI to app storage, so the PNG goes out as
+                // a content:// URI of the app's FileProvider (Plugins/Android/ShareProvider.androidlib)
+                // with read permission granted to the app the user picks.
+                AndroidJavaClass providerClass = new AndroidJavaClass("androidx.core.content.FileProvider");
+                AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", destination);
+                AndroidJavaObject uriObject = providerClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, currentActivity.Call<string>("getPackageName") + ".shareprovider", fileObject);
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
+                intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), Texts.lang["share message"]);
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Super Pablo World");
+                intentObject.Call<AndroidJavaObject>("setType", "image/png");
             
-            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-            // Wraps the send intent in a chooser so the user picks the app, with a localized
-            // chooser title.
-            AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, Texts.lang["share using"]);
-            currentActivity.Call("startActivity", jChooser);
+                // Wraps the send intent in a chooser so the user picks the app, with a localized
+                // chooser title.
+                AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, Texts.lang["share using"]);
+                currentActivity.Call("startActivity", jChooser);
+            }
         }
-        
-        isProcessing = false;       
+        finally
+        {
+            isProcessing = false;       
+        }
     }
     
     /// <summary>
@@ -451,8 +462,7 @@ public class MenuButton : MonoBehaviour
                     break;
 
                 case ButtonType.share:
-                    // isProcessing blocks a new capture only once the coroutine has passed its
-                    // delay.
+                    // isProcessing blocks a new capture from the click until the share ends.
                     if (!isProcessing)
                         StartCoroutine(ShareScreenshot(0.25f));
                     break;
