@@ -25,7 +25,7 @@ public static class GameConfig {
     public static string levelsMenu = "LevelsMenu";
     public static string chocolateSubmenu = "ChocolateSubmenu";
     public static string carameloSubmenu = "CarameloSubmenu";
-    public static string algadonSubmenu = "AlgodonSubmenu";
+    public static string algodonSubmenu = "AlgodonSubmenu";
     public static string about = "About";
     public static string help = "Help";
     public static string options = "Options";

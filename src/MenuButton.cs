@@ -285,7 +285,7 @@ public class MenuButton : MonoBehaviour
                     break;
 
                 case ButtonType.loadAlgodon:
-                    Application.LoadLevel(GameConfig.algadonSubmenu);
+                    Application.LoadLevel(GameConfig.algodonSubmenu);
                     break;
 
                 // All level cases follow the same order: stop menu audio, request the
@@ -411,7 +411,7 @@ public class MenuButton : MonoBehaviour
                     }
                     else if (nextLvl <= 9)
                     {
-                        Application.LoadLevel(GameConfig.algadonSubmenu);
+                        Application.LoadLevel(GameConfig.algodonSubmenu);
                     }
                     else
                     {
