@@ -17,7 +17,7 @@ public class HUDButton : MonoBehaviour {
     void OnPress (bool isPressed) {
         switch (type) {
         case ButtonType.left:
-            player.SetH (isPressed ? (-1) : 0);
+            player.SetH (isPressed ? -1 : 0);
             break;
         case ButtonType.right:
             player.SetH (isPressed ? 1 : 0);

@@ -52,7 +52,7 @@ public class MenuButton : MonoBehaviour
     {
         if (btnType == ButtonType.sound)
         {
-            soundIsOn = PlayerPrefs.GetInt("soundIsOn", 1) == 1 ? true : false;
+            soundIsOn = PlayerPrefs.GetInt("soundIsOn", 1) == 1;
             this.GetComponent<UISprite>().spriteName = soundIsOn ? sprSoundOn : sprSoundOff;
         }
 
@@ -227,7 +227,7 @@ public class MenuButton : MonoBehaviour
                     // Hides the button's own panel so it can't be clicked again before the delayed
                     // load runs.
                     this.transform.parent.gameObject.SetActive(false);
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.showLevels:
@@ -297,7 +297,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Primer_nivel_chocolate.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl2:
@@ -306,7 +306,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Segundo_nivel_chocolate.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl3:
@@ -315,7 +315,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Tercer_nivel_chocolate.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl4:
@@ -324,7 +324,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Primer_nivel_caramelo.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl5:
@@ -333,7 +333,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.segundo_nivel_caramelo.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl6:
@@ -342,7 +342,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Tercer_nivel_caramelo.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl7:
@@ -351,7 +351,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Primer_nivel_algodon.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl8:
@@ -360,7 +360,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Segundo_nivel_algodon.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.lvl9:
@@ -369,7 +369,7 @@ public class MenuButton : MonoBehaviour
                     this.transform.parent.parent.FindChild("Loading").gameObject.SetActive(true);
                     this.transform.parent.gameObject.SetActive(false);
                     GameConfig.currentLevel = GameConfig.LevelScenes.Tercer_nivel_algodon.ToString();
-                    Invoke("LoadLevel", (float)loadAfterSec);
+                    Invoke("LoadLevel", loadAfterSec);
                     break;
 
                 case ButtonType.next:
