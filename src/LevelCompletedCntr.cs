@@ -53,10 +53,7 @@ public class LevelCompletedCntr : MonoBehaviour {
 
         bottomLeftLbl.text = Texts.lang["TIME:".ToLower()] + " " + min + ":" + sec;
 
-        int tmpJelly = PlayerPrefs.GetInt (("lvl-" + levelNum + "jelly"), 0);
-        jellyBeansLbl.text = tmpJelly.ToString();
-
-        int tmpAllJelly = PlayerPrefs.GetInt ("lvl-all-jelly", 0);
+        jellyBeansLbl.text = PlayerPrefs.GetInt ("lvl-" + levelNum + "jelly", 0).ToString();
 
         // Achievements unlock on levels 1, 3, 6 and 9, using indices 0 to 3.
         switch (levelNum) {
